@@ -1,0 +1,88 @@
+using System;
+using System.Linq;
+
+namespace MetroApp
+{
+    public static class DbHelper
+    {
+        /// <summary>
+        /// Data Source holds the "-filename-" placeholder, which SetInitDb swaps for the real file
+        /// path before any context is opened.
+        /// </summary>
+        public static string dbconnection = "DbLinqProvider=Sqlite;DbLinqConnectionType=System.Data.SQLite.SQLiteConnection, System.Data.SQLite, Version=1.0.61.0, Culture=neutral, PublicKeyToken=db937bc2d44ff139;Data Source=\"-filename-\"";
+
+
+        public static void SetInitDb()
+        {
+            string OutputFile = System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "\\" + "YoutubeTomp3Converter1.db";
+            // Once the placeholder has been replaced, later calls find nothing to replace and
+            // leave the string unchanged, so repeated calls are harmless.
+            dbconnection = dbconnection.Replace("-filename-", OutputFile);
+
+        }
+        /// <summary>
+        /// Needs SetInitDb (run by LoadSettings) to have run first, or the connection still points
+        /// at the placeholder. Only the fields copied below are written.
+        /// </summary>
+        public static void UpdateSettings(TblSettings settings)
+        {
+            using (Main db = new Main(dbconnection))
+            {
+                // Settings live in the single row with ID 1. The row must already exist because
+                // nothing here inserts it.
+                TblSettings ts = db.TblSettings.SingleOrDefault(o => (o.ID == 1));
+                ts.Mp3tAgAddArtWork = settings.Mp3tAgAddArtWork;
+                ts.Mp3tAgAutoCompleteTagsIfPossible = settings.Mp3tAgAutoCompleteTagsIfPossible;
+                ts.Mp3tAgDefaultComment = settings.Mp3tAgDefaultComment;
+                ts.Mp3tAgUserCurrentYearAsYearTag = settings.Mp3tAgUserCurrentYearAsYearTag;
+                ts.Mp3tAguseYoutubeTile = settings.Mp3tAguseYoutubeTile;
+                ts.NotifyWhenPastingAddedUrL = settings.NotifyWhenPastingAddedUrL;
+                ts.NumberOfParallelDownloads = settings.NumberOfParallelDownloads;
+                ts.OutputAddNumberingForDownload = settings.OutputAddNumberingForDownload;
+                ts.OutputFolder = settings.OutputFolder;
+                ts.OutputIncludeDownloadDate = settings.OutputIncludeDownloadDate;
+                ts.OutPutIncludeOriginalYoutubeTile = settings.OutPutIncludeOriginalYoutubeTile;
+                ts.OutputPostfix = settings.OutputPostfix;
+                ts.OutputPrefix = settings.OutputPrefix;
+                ts.OutPutSeparator = settings.OutPutSeparator;
+                ts.ProxyIp = settings.ProxyIp;
+                ts.ProxyPassword = settings.ProxyPassword;
+                ts.ProxyPort = settings.ProxyPort;
+                ts.ProxyType = settings.ProxyType;
+                ts.ProxyUserName = settings.ProxyUserName;
+                ts.TurnOfComputerIfpRocessedFinishSuccessfully = settings.TurnOfComputerIfpRocessedFinishSuccessfully;
+                ts.AutoPasteUrlFromClipboars = settings.AutoPasteUrlFromClipboars;
+                ts.AutoStartAtWindowsStartUp = settings.AutoStartAtWindowsStartUp;
+                ts.Mp3tAgTrackNumber = settings.Mp3tAgTrackNumber;
+                ts.Mp3tAgDefaultTitle = settings.Mp3tAgDefaultTitle;
+                ts.Mp3tAgDefaultArtist = settings.Mp3tAgDefaultArtist;
+                ts.Mp3tAgDefaultAlbum = settings.Mp3tAgDefaultAlbum;
+                ts.Mp3tAgDefaultYear = settings.Mp3tAgDefaultYear;
+                ts.Mp3tAgDefaultGenere = settings.Mp3tAgDefaultGenere;
+                ts.Mp3tAgUseYoutubeUploaderAsArtist = settings.Mp3tAgUseYoutubeUploaderAsArtist;
+                ts.DesiredAudioQuality = settings.DesiredAudioQuality;
+                db.SubmitChanges();
+
+            }
+
+        }
+        /// <summary>
+        /// Each call opens its own context and returns null when row 1 is missing.
+        /// </summary>
+        public static TblSettings LoadSettings()
+        {
+            SetInitDb();
+             
+
+           
+            TblSettings ts = null;
+
+            using (MetroApp.Main db = new Main(dbconnection))
+            {
+                ts = db.TblSettings.SingleOrDefault(o => (o.ID == 1));
+            }
+
+            return ts;
+        }
+    }
+}

@@ -1,0 +1,211 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using YoutubeExtractor;
+using Newtonsoft.Json.Linq;
+using Newtonsoft.Json;
+using HtmlAgilityPack;
+
+
+namespace MetroApp.Library
+{
+    /// <summary>
+    /// Runs searches on their own thread and reports the parsed page through OnSearchFinished.
+    /// </summary>
+    public class YoutubeSearcher
+    {
+
+        public string keyword = "";
+        public int currentpage = 1;
+        public event SearchFinishedEvent OnSearchFinished;
+        List<YoutubeVideoInfo> youtubeSearchResults = null;
+
+void raiseOnSearchFinished(List<YoutubeVideoInfo> youtubesearchresults)
+        {
+            if (OnSearchFinished != null)
+            {
+                // Raised on the background search thread, so handlers that touch Windows Forms
+                // controls must marshal to the UI thread.
+                OnSearchFinished(this, new SearchFinished(){ youtubeVideos=youtubesearchresults});
+            }
+        }
+
+
+
+        /// <summary>
+        /// keyword and currentpage are read when the thread runs, so set them before calling.
+        /// </summary>
+        public void StartSearch()
+        {
+            Thread thdAddDocument = new Thread(new ThreadStart(this.SearchYoutubeInitial2));
+            thdAddDocument.Start();
+        }
+
+
+        public void Starttopmusic()
+        {
+            Thread thdAddDocument = new Thread(new ThreadStart(this.SearchYoutubeInitial));
+            thdAddDocument.Start();
+        }
+
+
+        private void SearchYoutubeInitial2()
+        {
+
+            try
+            {
+                string songInfo = HttpHelper.GetSearchResults("http://m.youtube.com/results?client=mv-google&hl=en&gl=US&search_type=search_all&search_sort=relevance&uploaded=&q=" + this.keyword + "&page=" + this.currentpage);
+                // Each run assigns a new list, so a list already handed to listeners is not
+                // altered by a later search.
+                youtubeSearchResults = new List<YoutubeVideoInfo>();
+                HtmlAgilityPack.HtmlDocument urlDoc = new HtmlAgilityPack.HtmlDocument();
+                urlDoc.LoadHtml(songInfo);
+
+                HtmlNode divresults = urlDoc.DocumentNode.SelectSingleNode("//div[@id=\"results\"]");
+                HtmlNodeCollection divVids = urlDoc.DocumentNode.SelectNodes("//div[@id=\"results\"]/ol/li/ol[@class=\"item-section\"]/li/div");
+                foreach (HtmlNode vid in divVids)
+                {
+                    // A failure while reading one item drops only that item; the rest of the page
+                    // is still collected.
+                    try
+                    {
+                        // Anchor positions within an item are fixed: 0 is read as duration, 1 as
+                        // title, 2 as uploader. Items with fewer than three anchors throw and are
+                        // skipped.
+                        string videoTitile = vid.SelectNodes(".//a")[1].InnerText;
+                        string videoHref = vid.Attributes["data-context-item-id"].Value;
+                        HtmlNode link = vid.SelectSingleNode(".//a");
+                        string videoduration = "N/A";
+                        try
+                        {
+                            videoduration = vid.SelectNodes(".//a")[0].InnerText;
+                        } catch (Exception ex2) { }
+                        string videoAuthor = vid.SelectNodes(".//a")[2].InnerText;
+                        // The meta list's items become "A*B*" from "<li>A</li><li>B</li>";
+                        // splitting on '*' gives ["A","B",""], and index 1 (the second item) is
+                        // kept as the view count.
+                        string viewssplit = vid.SelectSingleNode(".//ul[@class=\"yt-lockup-meta-info\"]").InnerHtml.Replace("<li>", "").Replace("</li>", "*").Split('*')[1];
+                        // Stays a single space when the item has no description block.
+                        string discription = " ";
+                        try
+                        {
+                            discription = vid.SelectSingleNode(".//div[@class=\"yt-lockup-description yt-ui-ellipsis yt-ui-ellipsis-2\"]").InnerText;
+                        }
+                        catch (Exception ex)
+                        { 
+                        
+                        }
+                         
+                        // The thumbnail address is built from the video id, not read from the
+                        // page.
+                        string image = "http://img.youtube.com/vi/" + videoHref + "/default.jpg";
+                        YoutubeVideoInfo vv = new YoutubeVideoInfo();
+                        vv.VideoID = videoHref;
+                        vv.VideoImage = image;
+                        vv.VideoTitile = videoTitile;
+                        vv.VideoAuthor = videoAuthor;
+                        vv.VideoDiscription = discription;
+                        vv.VideoViews = viewssplit;
+                        vv.VideoDuration = videoduration;
+                        youtubeSearchResults.Add(vv);
+                       
+
+                    }
+                    catch (Exception hukukh)
+                    {
+
+                    }
+
+
+
+                }
+
+                raiseOnSearchFinished(youtubeSearchResults);
+            }
+            catch (Exception ex)
+            {
+                // Any failure in download or parsing, including a page with no matching items
+                // (SelectNodes then returns null), reaches listeners as null rather than an empty
+                // list.
+                raiseOnSearchFinished(null);
+            }
+
+        }
+
+        private void SearchYoutubeInitial()
+        {
+
+            try
+            {
+                // The query is fixed to "Music"; keyword is not used here.
+                string songInfo = HttpHelper.GetSearchResults("http://m.youtube.com/results?client=mv-google&hl=en&gl=US&search_type=search_all&search_sort=relevance&uploaded=&q=Music&page=" + this.currentpage);
+                youtubeSearchResults = new List<YoutubeVideoInfo>();
+                HtmlAgilityPack.HtmlDocument urlDoc = new HtmlAgilityPack.HtmlDocument();
+                urlDoc.LoadHtml(songInfo);
+
+                HtmlNode divresults = urlDoc.DocumentNode.SelectSingleNode("//div[@id=\"results\"]");
+                HtmlNodeCollection divVids = urlDoc.DocumentNode.SelectNodes("//div[@id=\"results\"]/ol/li/ol[@class=\"item-section\"]/li/div");
+                foreach (HtmlNode vid in divVids)
+                {
+                    try
+                    {
+                        string videoTitile = vid.SelectNodes(".//a")[1].InnerText;
+                        string videoHref = vid.Attributes["data-context-item-id"].Value;
+                        HtmlNode link = vid.SelectSingleNode(".//a");
+                        string videoduration = "N/A";
+                        try
+                        {
+                            videoduration = vid.SelectNodes(".//a")[0].InnerText;
+                        } catch (Exception ex2) { }
+                        string videoAuthor = vid.SelectNodes(".//a")[2].InnerText;
+                        string viewssplit = vid.SelectSingleNode(".//ul[@class=\"yt-lockup-meta-info\"]").InnerHtml.Replace("<li>", "").Replace("</li>", "*").Split('*')[1];
+                        string discription = " ";
+                        try
+                        {
+                            discription = vid.SelectSingleNode(".//div[@class=\"yt-lockup-description yt-ui-ellipsis yt-ui-ellipsis-2\"]").InnerText;
+                        }
+                        catch (Exception ex)
+                        {
+
+                        }
+                        
+                        string image = "http://img.youtube.com/vi/" + videoHref + "/default.jpg";
+                        YoutubeVideoInfo vv = new YoutubeVideoInfo();
+                        vv.VideoID = videoHref;
+                        vv.VideoImage = image;
+                        vv.VideoTitile = videoTitile;
+                        vv.VideoAuthor = videoAuthor;
+                        vv.VideoDiscription = discription;
+                        vv.VideoViews = viewssplit;
+                        vv.VideoDuration = videoduration;
+                        youtubeSearchResults.Add(vv);
+
+
+                    }
+                    catch (Exception hukukh)
+                    {
+
+                    }
+
+
+
+                }
+
+                raiseOnSearchFinished(youtubeSearchResults);
+            }
+            catch (Exception ex)
+            {
+                raiseOnSearchFinished(null);
+            }
+
+        }
+
+
+
+
+
+
+
+
+    }
+}

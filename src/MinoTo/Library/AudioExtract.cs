@@ -1,0 +1,10 @@
+namespace MinoTo.Library
+{
+    class AudioExtract
+    {
+        public AudioExtract()
+        {
+
+        }
+    }
+}
