@@ -9,6 +9,81 @@ using TagLib.Id3v2;
 using System.Windows.Forms;
 namespace MetroApp
 {
+    public delegate void DownloadProgressChangedEvent(object sender, DownloadProgressChanged e);
+
+    public delegate void DownloadProgressFinishedEvent(object sender, DownloadComplete e);
+
+    public class DownloadProgressChanged : EventArgs
+    {
+        private int _index;
+        public int index
+        {
+            get
+            {
+                return _index;
+            }
+            set
+            {
+                _index = value;
+            }
+        }
+
+        private int _percentage;
+        public int percentage
+        {
+            get
+            {
+                return _percentage;
+            }
+            set
+            {
+                _percentage = value;
+            }
+        }
+    }
+
+    public class DownloadComplete : EventArgs
+    {
+        private int _index;
+        public int index
+        {
+            get
+            {
+                return _index;
+            }
+            set
+            {
+                _index = value;
+            }
+        }
+
+        private bool _done;
+        public bool done
+        {
+            get
+            {
+                return _done;
+            }
+            set
+            {
+                _done = value;
+            }
+        }
+
+        private string _message;
+        public string message
+        {
+            get
+            {
+                return _message;
+            }
+            set
+            {
+                _message = value;
+            }
+        }
+    }
+
     public class FileDownloader
     {
 

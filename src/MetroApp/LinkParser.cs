@@ -45,6 +45,91 @@ namespace MetroApp
         }
     }
 
+    public delegate void LinkParsedEvent(object sender, LinkParsed e);
+
+    public delegate void AllLinkParsedEvent(object sender, AllLinkParsed e);
+
+    public class YoutubeDownloadFile
+    {
+        private string _title;
+        public string title
+        {
+            get
+            {
+                return _title;
+            }
+            set
+            {
+                _title = value;
+            }
+        }
+
+        private string _size;
+        public string Size
+        {
+            get
+            {
+                return _size;
+            }
+            set
+            {
+                _size = value;
+            }
+        }
+
+        private string _url;
+        public string url
+        {
+            get
+            {
+                return _url;
+            }
+            set
+            {
+                _url = value;
+            }
+        }
+
+        private string _id;
+        public string ID
+        {
+            get
+            {
+                return _id;
+            }
+            set
+            {
+                _id = value;
+            }
+        }
+
+        private string _iframeCode;
+        public string IframeCode
+        {
+            get
+            {
+                return _iframeCode;
+            }
+            set
+            {
+                _iframeCode = value;
+            }
+        }
+
+        private string _videoAuthor;
+        public string VideoAuthor
+        {
+            get
+            {
+                return _videoAuthor;
+            }
+            set
+            {
+                _videoAuthor = value;
+            }
+        }
+    }
+
     /// <summary>
     /// Per-link results are kept in instance fields that each resolve overwrites, so one instance
     /// parses one link at a time on one thread.

@@ -9,6 +9,118 @@ using HtmlAgilityPack;
 
 namespace MetroApp.Library
 {
+    public delegate void SearchFinishedEvent(object sender, SearchFinished e);
+
+    public class SearchFinished : EventArgs
+    {
+        private List<YoutubeVideoInfo> _youtubeVideos;
+        public List<YoutubeVideoInfo> youtubeVideos
+        {
+            get
+            {
+                return _youtubeVideos;
+            }
+            set
+            {
+                _youtubeVideos = value;
+            }
+        }
+    }
+
+    public class YoutubeVideoInfo
+    {
+        private string _videoID;
+        public string VideoID
+        {
+            get
+            {
+                return _videoID;
+            }
+            set
+            {
+                _videoID = value;
+            }
+        }
+
+        private string _videoImage;
+        public string VideoImage
+        {
+            get
+            {
+                return _videoImage;
+            }
+            set
+            {
+                _videoImage = value;
+            }
+        }
+
+        private string _videoTitile;
+        public string VideoTitile
+        {
+            get
+            {
+                return _videoTitile;
+            }
+            set
+            {
+                _videoTitile = value;
+            }
+        }
+
+        private string _videoAuthor;
+        public string VideoAuthor
+        {
+            get
+            {
+                return _videoAuthor;
+            }
+            set
+            {
+                _videoAuthor = value;
+            }
+        }
+
+        private string _videoDiscription;
+        public string VideoDiscription
+        {
+            get
+            {
+                return _videoDiscription;
+            }
+            set
+            {
+                _videoDiscription = value;
+            }
+        }
+
+        private string _videoViews;
+        public string VideoViews
+        {
+            get
+            {
+                return _videoViews;
+            }
+            set
+            {
+                _videoViews = value;
+            }
+        }
+
+        private string _videoDuration;
+        public string VideoDuration
+        {
+            get
+            {
+                return _videoDuration;
+            }
+            set
+            {
+                _videoDuration = value;
+            }
+        }
+    }
+
     /// <summary>
     /// Runs searches on their own thread and reports the parsed page through OnSearchFinished.
     /// </summary>

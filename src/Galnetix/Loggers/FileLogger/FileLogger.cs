@@ -51,10 +51,25 @@ namespace Galnetix.Loggers.FileLogger
 
         public static void WriteException(System.Exception ex)
         {
+            WriteLog(ex.Message + Environment.NewLine + ex.StackTrace);
         }
 
+        /// <summary>
+        /// Appends one time-stamped line; a failed write is dropped, like the delete above.
+        /// </summary>
         public static void WriteLog(string text)
         {
+            lock (locking)
+            {
+                try
+                {
+                    File.AppendAllText(logPath, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " " + text + Environment.NewLine);
+                }
+                catch
+                {
+
+                }
+            }
         }
     }
 }
