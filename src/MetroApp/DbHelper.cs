@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 
 namespace MetroApp
@@ -20,6 +21,23 @@ namespace MetroApp
             dbconnection = dbconnection.Replace("-filename-", OutputFile);
 
         }
+        /// <summary>
+        /// Runs the schema file beside the program against the settings database. Tables and the
+        /// settings row are created only where absent, so what the user saved stays.
+        /// </summary>
+        public static void CreateDatabase()
+        {
+            SetInitDb();
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData));
+            string outputFolder = Environment.GetFolderPath(Environment.SpecialFolder.MyMusic);
+            Directory.CreateDirectory(outputFolder);
+            string schema = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "YoutubeTomp3Converter1.sql"));
+            using (Main db = new Main(dbconnection))
+            {
+                db.ExecuteCommand(schema, outputFolder);
+            }
+        }
+
         /// <summary>
         /// Needs SetInitDb (run by LoadSettings) to have run first, or the connection still points
         /// at the placeholder. Only the fields copied below are written.
