@@ -180,7 +180,11 @@ namespace MetroApp
 
         private void AddLink(string url)
         {
-            linksBox.AppendText((linksBox.Text.Length == 0 || linksBox.Text.EndsWith(Environment.NewLine) ? "" : Environment.NewLine) + url + Environment.NewLine);
+            if (linksBox.Text.Length > 0 && !linksBox.Text.EndsWith(Environment.NewLine))
+            {
+                linksBox.AppendText(Environment.NewLine);
+            }
+            linksBox.AppendText(url + Environment.NewLine);
         }
 
         private void AddLinks()

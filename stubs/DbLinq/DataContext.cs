@@ -3,6 +3,7 @@
 // ones back. Only the members that MetroApp calls are here.
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Data;
 using System.Data.Common;
 using System.Data.Linq.Mapping;
@@ -79,7 +80,7 @@ namespace DbLinq.Data.Linq
 
         internal void Track(object entity)
         {
-            System.ComponentModel.INotifyPropertyChanged notifying = entity as System.ComponentModel.INotifyPropertyChanged;
+            INotifyPropertyChanged notifying = entity as INotifyPropertyChanged;
             if (notifying != null)
             {
                 notifying.PropertyChanged += (sender, e) =>
