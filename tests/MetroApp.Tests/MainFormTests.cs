@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -33,6 +34,8 @@ namespace MetroApp.Tests
             ui.Start();
             Assert.True(shown.WaitOne(TimeSpan.FromSeconds(30)));
             ListView downloads = (ListView)form.Controls.Find("downloadsList", true).Single();
+            LoadingCircle circle = (LoadingCircle)form.Invoke((Func<LoadingCircle>)(() => form.Controls.OfType<StatusStrip>().Single().Items.OfType<LoadingCircleToolStripMenuItem>().Single().LoadingCircleControl));
+            Assert.Equal(circle.GetPreferredSize(Size.Empty), circle.Size);
             form.Invoke((Action)(() =>
             {
                 form.Controls.Find("linksBox", true).Single().Text = "http://www.youtube.com/watch?v=vid00000001\r\nhttp://www.youtube.com/watch?v=vid00000004";
