@@ -278,17 +278,22 @@ namespace MetroApp
         /// <param name="s">The s.</param>
         private void ConvertToMp3AndUpdateTags(string filename,TblSettings s)
         {
+            // Set before the encode starts, because the encoder's finish handler clears this flag
+            // from another thread.
+            convert = true;
             // Starts an asynchronous encode that sets mp3file and outputfile; both fields are read
             // below, so this call must come first.
             Convert(SettingHandler.Settings.DesiredAudioQuality, SettingHandler.Settings.OutputFolder, filename);
-            // Reset before waiting because the encoder's finish handler clears this flag from
-            // another thread.
-            convert = true;
-            // Busy-waits, burning a core, until a_OnEncodeFinished clears the flag; if no case
-            // matched the quality text no encode starts and this loop never ends.
+            // Busy-waits, burning a core, until a_OnEncodeFinished clears the flag, or Convert does
+            // when it starts no encode.
             while (convert)
             {
 
+            }
+            // No encode started; Convert has reported why.
+            if (mp3file == "")
+            {
+                return;
             }
             string mp3name = File.ID;             
             try
@@ -457,7 +462,7 @@ namespace MetroApp
             DownLoadThread = null;
 
         }
-        bool convert = true;
+        volatile bool convert = true;
         string mp3file = ""; 
        
     /// <summary>
@@ -490,7 +495,7 @@ namespace MetroApp
                 switch (format)
                 {
                     // The case labels must match the quality setting text exactly, including
-                    // spacing and spelling; an unmatched label starts no encode.
+                    // spacing and spelling; an unmatched label starts no encode and is reported.
                     case "Insane Quality MP3(320 Kbits/s 44 khz Stero)":
                         commands = "-ab 320k -ac 2 -ar 48000 -vn";
                         // Replace swaps every occurrence of the extension text in the name, not
@@ -518,10 +523,14 @@ namespace MetroApp
                         mp3file = outputFolder + "\\" + System.IO.Path.GetFileName(i.Name).Replace(i.Extension, ".mp3");
                         enc.EncodeVideoAsync(input, commands, outputFolder + "\\" + System.IO.Path.GetFileName(i.Name).Replace(i.Extension, ".mp3"), 0);
                         break;
+                    default:
+                        throw new ArgumentException("Unknown audio quality: " + format);
                 }
             }
             catch (Exception e)
             {
+                mp3file = "";
+                convert = false;
                 raiseOnDownloadCompleted(index, false, e.Message);
             }
         }

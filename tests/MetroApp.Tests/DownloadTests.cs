@@ -84,6 +84,32 @@ namespace MetroApp.Tests
         }
 
         [Fact]
+        public void UnknownAudioQualityEndsTheDownloadAsFailed()
+        {
+            fixture.UseStandIn(2);
+            TblSettings settings = SettingHandler.Settings;
+            string quality = settings.DesiredAudioQuality;
+            settings.DesiredAudioQuality = "Best MP3";
+            SettingHandler.Settings = settings;
+            YoutubeDownloadFile file = new YoutubeDownloadFile();
+            file.title = "Rock Music Live";
+            file.ID = "vid00000002";
+            file.url = "http://www.youtube.com/videoplayback?id=vid00000002";
+            try
+            {
+                DownloadComplete completed = Download(file, new List<int>());
+
+                Assert.False(completed.done);
+                Assert.Contains("Best MP3", completed.message);
+            }
+            finally
+            {
+                settings.DesiredAudioQuality = quality;
+                SettingHandler.Settings = settings;
+            }
+        }
+
+        [Fact]
         public void AudioConverterTurnsALocalVideoIntoMp3()
         {
             string folder = fixture.UseStandIn(2);
