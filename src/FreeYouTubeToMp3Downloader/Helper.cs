@@ -51,8 +51,8 @@ namespace FreeYouTubeToMp3Downloader
                 }
                 if (((proxy != null) && (proxy.Address != null)) && !string.IsNullOrEmpty(proxy.Address.AbsolutePath))
                 {
-                    // Only the host is returned, without scheme or port.
-                    return proxy.Address.Host;
+                    // The host and port are returned, without the scheme.
+                    return proxy.Address.Authority;
                 }
             }
             return null;
@@ -119,6 +119,7 @@ namespace FreeYouTubeToMp3Downloader
             {
                 runKey.DeleteValue(codeBase);
             }
+            runKey.Close();
         }
 
         public static Image ResizeImage(Image image, Size size, bool preserveAspectRatio)

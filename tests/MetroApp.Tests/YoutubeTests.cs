@@ -1,6 +1,9 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using FreeYouTubeToMp3Downloader;
 using MetroApp.Library;
 using Xunit;
 
@@ -53,6 +56,33 @@ namespace MetroApp.Tests
         }
 
         [Fact]
+        public void SearchesAtOnceEachReportAWholePageOfTheirOwn()
+        {
+            YoutubeSearcher searcher = new YoutubeSearcher();
+            searcher.keyword = "music";
+            List<string> reported = new List<string>();
+            using (CountdownEvent finished = new CountdownEvent(4))
+            {
+                searcher.OnSearchFinished += (sender, e) =>
+                {
+                    // As the window does, which fetches the thumbnails before it reads the list
+                    Thread.Sleep(300);
+                    lock (reported)
+                    {
+                        reported.Add(e.youtubeVideos == null ? "null" : string.Join(",", e.youtubeVideos.Select(video => video.VideoID)));
+                    }
+                    finished.Signal();
+                };
+                for (int i = 0; i < 4; i++)
+                {
+                    searcher.StartSearch();
+                }
+                Assert.True(finished.Wait(TimeSpan.FromSeconds(60)));
+            }
+            Assert.All(reported, ids => Assert.Equal("vid00000001,vid00000002,vid00000003", ids));
+        }
+
+        [Fact]
         public void TopMusicSearchesForMusic()
         {
             List<YoutubeVideoInfo> videos = Search("Cooking", 1, true);
@@ -84,6 +114,17 @@ namespace MetroApp.Tests
             Assert.Equal("http://www.youtube.com/embed/vid00000002?autoplay=1", file.IframeCode);
             Assert.Equal("http://www.youtube.com/videoplayback?id=vid00000002", file.url);
             Assert.True(File.Exists(Path.Combine(output, "vid00000002.jpg")));
+        }
+
+        [Fact]
+        public void SystemProxySettingKeepsThePortOfTheSystemProxy()
+        {
+            fixture.UseStandIn(2);
+            TblSettings settings = SettingHandler.Settings;
+            settings.ProxyType = "Use System Proxy Settings";
+            SettingHandler.Settings = settings;
+
+            Assert.Matches(@"^\d+(\.\d+)? MB$", Helper.GetWebFileSize("http://www.youtube.com/videoplayback?id=vid00000001"));
         }
     }
 }

@@ -166,10 +166,10 @@ void raiseOnSearchFinished(List<YoutubeVideoInfo> youtubesearchresults)
 
             try
             {
-                string songInfo = HttpHelper.GetSearchResults("http://m.youtube.com/results?client=mv-google&hl=en&gl=US&search_type=search_all&search_sort=relevance&uploaded=&q=" + this.keyword + "&page=" + this.currentpage);
-                // Each run assigns a new list, so a list already handed to listeners is not
-                // altered by a later search.
-                youtubeSearchResults = new List<YoutubeVideoInfo>();
+                string songInfo = HttpHelper.GetSearchResults("http://m.youtube.com/results?client=mv-google&hl=en&gl=US&search_type=search_all&search_sort=relevance&uploaded=&q=" + Uri.EscapeDataString(this.keyword) + "&page=" + this.currentpage);
+                // Each run fills a list of its own, so a list already handed to listeners is not
+                // altered by another search.
+                List<YoutubeVideoInfo> youtubeSearchResults = new List<YoutubeVideoInfo>();
                 HtmlAgilityPack.HtmlDocument urlDoc = new HtmlAgilityPack.HtmlDocument();
                 urlDoc.LoadHtml(songInfo);
 
@@ -251,7 +251,7 @@ void raiseOnSearchFinished(List<YoutubeVideoInfo> youtubesearchresults)
             {
                 // The query is fixed to "Music"; keyword is not used here.
                 string songInfo = HttpHelper.GetSearchResults("http://m.youtube.com/results?client=mv-google&hl=en&gl=US&search_type=search_all&search_sort=relevance&uploaded=&q=Music&page=" + this.currentpage);
-                youtubeSearchResults = new List<YoutubeVideoInfo>();
+                List<YoutubeVideoInfo> youtubeSearchResults = new List<YoutubeVideoInfo>();
                 HtmlAgilityPack.HtmlDocument urlDoc = new HtmlAgilityPack.HtmlDocument();
                 urlDoc.LoadHtml(songInfo);
 
