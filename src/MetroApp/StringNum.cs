@@ -10,11 +10,11 @@ namespace MetroApp
     public class StringNum : IComparable<StringNum>
     {
         private System.Collections.Generic.List<string> _strings;
-        private System.Collections.Generic.List<int> _numbers;
+        private System.Collections.Generic.List<System.Numerics.BigInteger> _numbers;
         public StringNum(string value)
         {
             _strings = new System.Collections.Generic.List<string>();
-            _numbers = new System.Collections.Generic.List<int>();
+            _numbers = new System.Collections.Generic.List<System.Numerics.BigInteger>();
             int iPos = 0;
             bool bIsNumber = false;
             // Empty input leaves both lists empty.
@@ -29,7 +29,7 @@ namespace MetroApp
                 }
                 if (bIsNumber)
                 {
-                    _numbers.Add(int.Parse(value.Substring(iPos, szChunk)));
+                    _numbers.Add(System.Numerics.BigInteger.Parse(value.Substring(iPos, szChunk)));
                 }
                 else
                 {
@@ -41,7 +41,8 @@ namespace MetroApp
         }
         /// <summary>
         /// Compares text run i, then number run i, for as many text runs as both keys have. If no
-        /// difference turns up by then, it returns 0. "a2" sorts before "a10" because 2 &lt; 10.
+        /// difference turns up by then, the key with fewer runs sorts first, and keys with as many
+        /// runs are equal. "a2" sorts before "a10" because 2 &lt; 10.
         /// </summary>
         public int CompareTo(StringNum other)
         {
@@ -61,7 +62,7 @@ namespace MetroApp
                 }
                 stringIndex++;
             }
-            return 0;
+            return (_strings.Count + _numbers.Count).CompareTo(other._strings.Count + other._numbers.Count);
         }
 
     }

@@ -42,6 +42,8 @@ namespace MetroApp.Tests
             List<string> names = new List<string> { "b1", "a10", "a2" };
             Assert.Equal(new[] { "a2", "a10", "b1" }, names.OrderBy(name => new StringNum(name)));
             Assert.True(new StringNum("b1").CompareTo(new StringNum("a2")) > 0);
+            Assert.True(new StringNum("a1").CompareTo(new StringNum("a1b2")) < 0);
+            Assert.True(new StringNum("a99999999999").CompareTo(new StringNum("a100000000000")) < 0);
         }
 
         [Fact]
