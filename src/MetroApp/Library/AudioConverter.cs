@@ -39,25 +39,25 @@ namespace MetroApp.Library
                     // sample rate and -vn drops the video stream.
                     param = "-ab 320k -ac 2 -ar 44100 -vn";
                     // For example, "C:\In\song.mp4" with outputFolder "C:\Out" gives
-                    // "C:\Out\song.mp3". Replace changes every occurrence of the extension text in
-                    // the name.
-                    encoder.EncodeVideoAsync(videoFile, param, outputFolder + "\\" + Path.GetFileName(VideoFilePath).Replace(info.Extension, ".mp3"), 0);
+                    // "C:\Out\song.mp3". Only the final extension is changed, and a name without one
+                    // gets ".mp3".
+                    encoder.EncodeVideoAsync(videoFile, param, outputFolder + "\\" + Path.ChangeExtension(Path.GetFileName(VideoFilePath), ".mp3"), 0);
                     break;
                 case "Extreme Quality MP3( 128 Kbits/s 44 khz Stero)":
                     param = "-ab 128k -ac 2 -ar 44100 -vn";
-                    encoder.EncodeVideoAsync(videoFile, param, outputFolder + "\\" + Path.GetFileName(VideoFilePath).Replace(info.Extension, ".mp3"), 0);
+                    encoder.EncodeVideoAsync(videoFile, param, outputFolder + "\\" + Path.ChangeExtension(Path.GetFileName(VideoFilePath), ".mp3"), 0);
                     break;
                 case "High Quality MP3(96 Kbits/s 44 khz Stero)":
                     param = "-ab 96k -ac 2 -ar 44100 -vn";
-                    encoder.EncodeVideoAsync(videoFile, param, outputFolder + "\\" + Path.GetFileName(VideoFilePath).Replace(info.Extension, ".mp3"), 0);
+                    encoder.EncodeVideoAsync(videoFile, param, outputFolder + "\\" + Path.ChangeExtension(Path.GetFileName(VideoFilePath), ".mp3"), 0);
                     break;
                 case "Medium Quality MP3( 64 Kbits/s 44 khz Stero)":
                     param = "-ab 64k -ac 2 -ar 44100 -vn";
-                    encoder.EncodeVideoAsync(videoFile, param, outputFolder + "\\" + Path.GetFileName(VideoFilePath).Replace(info.Extension, ".mp3"), 0);
+                    encoder.EncodeVideoAsync(videoFile, param, outputFolder + "\\" + Path.ChangeExtension(Path.GetFileName(VideoFilePath), ".mp3"), 0);
                     break;
                 case "Low Quality MP3(32 Kbits/s 44 khz Stero)":
                     param = "-ab 32k -ac 2 -ar 44100 -vn";
-                    encoder.EncodeVideoAsync(videoFile, param, outputFolder + "\\" + Path.GetFileName(VideoFilePath).Replace(info.Extension, ".mp3"), 0);
+                    encoder.EncodeVideoAsync(videoFile, param, outputFolder + "\\" + Path.ChangeExtension(Path.GetFileName(VideoFilePath), ".mp3"), 0);
                     break;
             }
             
