@@ -27,8 +27,6 @@ namespace MetroApp.Library
 
             encoder.index = 0;
 
-            FileInfo info = new FileInfo(VideoFilePath);
-
             string param = "-ab 320k -ac 2 -ar 44100 -vn";
             // The label must match a case string exactly, spelling and spaces included. Any other
             // text starts no encode.

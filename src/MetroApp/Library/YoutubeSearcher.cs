@@ -130,7 +130,6 @@ namespace MetroApp.Library
         public string keyword = "";
         public int currentpage = 1;
         public event SearchFinishedEvent OnSearchFinished;
-        List<YoutubeVideoInfo> youtubeSearchResults = null;
 
 void raiseOnSearchFinished(List<YoutubeVideoInfo> youtubesearchresults)
         {
