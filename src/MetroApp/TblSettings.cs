@@ -136,13 +136,11 @@ namespace MetroApp
             }
             set
             {
-                // Nullable values are compared on both value and HasValue. This lets a change from
-                // null to false count as a change even though GetValueOrDefault() gives false for
-                // both. Without the HasValue test, clearing a false setting to null would be
-                // silently dropped and never persisted.
-                bool? nullable = this._autoPasteUrlFromClipboars;
-                bool? nullable2 = value;
-                if (nullable.GetValueOrDefault() != nullable2.GetValueOrDefault() || nullable.HasValue != nullable2.HasValue)
+                // The lifted != on nullable values compares both value and HasValue. This lets a
+                // change from null to false count as a change even though GetValueOrDefault() gives
+                // false for both. Comparing GetValueOrDefault() alone, clearing a false setting to
+                // null would be silently dropped and never persisted.
+                if (this._autoPasteUrlFromClipboars != value)
                 {
                     this.SendPropertyChanging();
                     this._autoPasteUrlFromClipboars = value;
@@ -161,9 +159,7 @@ namespace MetroApp
             }
             set
             {
-                bool? nullable = this._autoStartAtWindowsStartUp;
-                bool? nullable2 = value;
-                if (nullable.GetValueOrDefault() != nullable2.GetValueOrDefault() || nullable.HasValue != nullable2.HasValue)
+                if (this._autoStartAtWindowsStartUp != value)
                 {
                     this.SendPropertyChanging();
                     this._autoStartAtWindowsStartUp = value;
@@ -228,9 +224,7 @@ namespace MetroApp
             }
             set
             {
-                bool? nullable = this._mp3tAgAddArtWork;
-                bool? nullable2 = value;
-                if (nullable.GetValueOrDefault() != nullable2.GetValueOrDefault() || nullable.HasValue != nullable2.HasValue)
+                if (this._mp3tAgAddArtWork != value)
                 {
                     this.SendPropertyChanging();
                     this._mp3tAgAddArtWork = value;
@@ -249,9 +243,7 @@ namespace MetroApp
             }
             set
             {
-                bool? nullable = this._mp3tAgAutoCompleteTagsIfPossible;
-                bool? nullable2 = value;
-                if (nullable.GetValueOrDefault() != nullable2.GetValueOrDefault() || nullable.HasValue != nullable2.HasValue)
+                if (this._mp3tAgAutoCompleteTagsIfPossible != value)
                 {
                     this.SendPropertyChanging();
                     this._mp3tAgAutoCompleteTagsIfPossible = value;
@@ -388,9 +380,7 @@ namespace MetroApp
             }
             set
             {
-                int? nullable = this._mp3tAgTrackNumber;
-                int? nullable2 = value;
-                if (nullable.GetValueOrDefault() != nullable2.GetValueOrDefault() || nullable.HasValue != nullable2.HasValue)
+                if (this._mp3tAgTrackNumber != value)
                 {
                     this.SendPropertyChanging();
                     this._mp3tAgTrackNumber = value;
@@ -409,9 +399,7 @@ namespace MetroApp
             }
             set
             {
-                bool? nullable = this._mp3tAgUserCurrentYearAsYearTag;
-                bool? nullable2 = value;
-                if (nullable.GetValueOrDefault() != nullable2.GetValueOrDefault() || nullable.HasValue != nullable2.HasValue)
+                if (this._mp3tAgUserCurrentYearAsYearTag != value)
                 {
                     this.SendPropertyChanging();
                     this._mp3tAgUserCurrentYearAsYearTag = value;
@@ -430,9 +418,7 @@ namespace MetroApp
             }
             set
             {
-                bool? nullable = this._mp3tAguseYoutubeTile;
-                bool? nullable2 = value;
-                if (nullable.GetValueOrDefault() != nullable2.GetValueOrDefault() || nullable.HasValue != nullable2.HasValue)
+                if (this._mp3tAguseYoutubeTile != value)
                 {
                     this.SendPropertyChanging();
                     this._mp3tAguseYoutubeTile = value;
@@ -451,9 +437,7 @@ namespace MetroApp
             }
             set
             {
-                bool? nullable = this._mp3tAgUseYoutubeUploaderAsArtist;
-                bool? nullable2 = value;
-                if (nullable.GetValueOrDefault() != nullable2.GetValueOrDefault() || nullable.HasValue != nullable2.HasValue)
+                if (this._mp3tAgUseYoutubeUploaderAsArtist != value)
                 {
                     this.SendPropertyChanging();
                     this._mp3tAgUseYoutubeUploaderAsArtist = value;
@@ -472,9 +456,7 @@ namespace MetroApp
             }
             set
             {
-                bool? nullable = this._notifyWhenPastingAddedUrL;
-                bool? nullable2 = value;
-                if (nullable.GetValueOrDefault() != nullable2.GetValueOrDefault() || nullable.HasValue != nullable2.HasValue)
+                if (this._notifyWhenPastingAddedUrL != value)
                 {
                     this.SendPropertyChanging();
                     this._notifyWhenPastingAddedUrL = value;
@@ -497,9 +479,7 @@ namespace MetroApp
             }
             set
             {
-                int? nullable = this._numberOfParallelDownloads;
-                int? nullable2 = value;
-                if (nullable.GetValueOrDefault() != nullable2.GetValueOrDefault() || nullable.HasValue != nullable2.HasValue)
+                if (this._numberOfParallelDownloads != value)
                 {
                     this.SendPropertyChanging();
                     this._numberOfParallelDownloads = value;
@@ -518,9 +498,7 @@ namespace MetroApp
             }
             set
             {
-                bool? nullable = this._outputAddNumberingForDownload;
-                bool? nullable2 = value;
-                if (nullable.GetValueOrDefault() != nullable2.GetValueOrDefault() || nullable.HasValue != nullable2.HasValue)
+                if (this._outputAddNumberingForDownload != value)
                 {
                     this.SendPropertyChanging();
                     this._outputAddNumberingForDownload = value;
@@ -558,9 +536,7 @@ namespace MetroApp
             }
             set
             {
-                bool? nullable = this._outputIncludeDownloadDate;
-                bool? nullable2 = value;
-                if (nullable.GetValueOrDefault() != nullable2.GetValueOrDefault() || nullable.HasValue != nullable2.HasValue)
+                if (this._outputIncludeDownloadDate != value)
                 {
                     this.SendPropertyChanging();
                     this._outputIncludeDownloadDate = value;
@@ -579,9 +555,7 @@ namespace MetroApp
             }
             set
             {
-                bool? nullable = this._outPutIncludeOriginalYoutubeTile;
-                bool? nullable2 = value;
-                if (nullable.GetValueOrDefault() != nullable2.GetValueOrDefault() || nullable.HasValue != nullable2.HasValue)
+                if (this._outPutIncludeOriginalYoutubeTile != value)
                 {
                     this.SendPropertyChanging();
                     this._outPutIncludeOriginalYoutubeTile = value;
@@ -703,9 +677,7 @@ namespace MetroApp
             }
             set
             {
-                int? nullable = this._proxyPort;
-                int? nullable2 = value;
-                if (nullable.GetValueOrDefault() != nullable2.GetValueOrDefault() || nullable.HasValue != nullable2.HasValue)
+                if (this._proxyPort != value)
                 {
                     this.SendPropertyChanging();
                     this._proxyPort = value;
@@ -762,9 +734,7 @@ namespace MetroApp
             }
             set
             {
-                bool? nullable = this._turnOfComputerIfpRocessedFinishSuccessfully;
-                bool? nullable2 = value;
-                if (nullable.GetValueOrDefault() != nullable2.GetValueOrDefault() || nullable.HasValue != nullable2.HasValue)
+                if (this._turnOfComputerIfpRocessedFinishSuccessfully != value)
                 {
                     this.SendPropertyChanging();
                     this._turnOfComputerIfpRocessedFinishSuccessfully = value;
