@@ -49,12 +49,12 @@ namespace MetroApp
                 // Settings live in the single row with ID 1. The row must already exist because
                 // nothing here inserts it.
                 TblSettings ts = db.TblSettings.SingleOrDefault(o => (o.ID == 1));
-                ts.Mp3tAgAddArtWork = settings.Mp3tAgAddArtWork;
-                ts.Mp3tAgAutoCompleteTagsIfPossible = settings.Mp3tAgAutoCompleteTagsIfPossible;
-                ts.Mp3tAgDefaultComment = settings.Mp3tAgDefaultComment;
-                ts.Mp3tAgUserCurrentYearAsYearTag = settings.Mp3tAgUserCurrentYearAsYearTag;
-                ts.Mp3tAguseYoutubeTile = settings.Mp3tAguseYoutubeTile;
-                ts.NotifyWhenPastingAddedUrL = settings.NotifyWhenPastingAddedUrL;
+                ts.Mp3TagAddArtWork = settings.Mp3TagAddArtWork;
+                ts.Mp3TagAutoCompleteTagsIfPossible = settings.Mp3TagAutoCompleteTagsIfPossible;
+                ts.Mp3TagDefaultComment = settings.Mp3TagDefaultComment;
+                ts.Mp3TagUserCurrentYearAsYearTag = settings.Mp3TagUserCurrentYearAsYearTag;
+                ts.Mp3TagUseYoutubeTile = settings.Mp3TagUseYoutubeTile;
+                ts.NotifyWhenPastingAddedUrl = settings.NotifyWhenPastingAddedUrl;
                 ts.NumberOfParallelDownloads = settings.NumberOfParallelDownloads;
                 ts.OutputAddNumberingForDownload = settings.OutputAddNumberingForDownload;
                 ts.OutputFolder = settings.OutputFolder;
@@ -68,16 +68,16 @@ namespace MetroApp
                 ts.ProxyPort = settings.ProxyPort;
                 ts.ProxyType = settings.ProxyType;
                 ts.ProxyUserName = settings.ProxyUserName;
-                ts.TurnOfComputerIfpRocessedFinishSuccessfully = settings.TurnOfComputerIfpRocessedFinishSuccessfully;
+                ts.TurnOfComputerIfProcessedFinishSuccessfully = settings.TurnOfComputerIfProcessedFinishSuccessfully;
                 ts.AutoPasteUrlFromClipboars = settings.AutoPasteUrlFromClipboars;
                 ts.AutoStartAtWindowsStartUp = settings.AutoStartAtWindowsStartUp;
-                ts.Mp3tAgTrackNumber = settings.Mp3tAgTrackNumber;
-                ts.Mp3tAgDefaultTitle = settings.Mp3tAgDefaultTitle;
-                ts.Mp3tAgDefaultArtist = settings.Mp3tAgDefaultArtist;
-                ts.Mp3tAgDefaultAlbum = settings.Mp3tAgDefaultAlbum;
-                ts.Mp3tAgDefaultYear = settings.Mp3tAgDefaultYear;
-                ts.Mp3tAgDefaultGenere = settings.Mp3tAgDefaultGenere;
-                ts.Mp3tAgUseYoutubeUploaderAsArtist = settings.Mp3tAgUseYoutubeUploaderAsArtist;
+                ts.Mp3TagTrackNumber = settings.Mp3TagTrackNumber;
+                ts.Mp3TagDefaultTitle = settings.Mp3TagDefaultTitle;
+                ts.Mp3TagDefaultArtist = settings.Mp3TagDefaultArtist;
+                ts.Mp3TagDefaultAlbum = settings.Mp3TagDefaultAlbum;
+                ts.Mp3TagDefaultYear = settings.Mp3TagDefaultYear;
+                ts.Mp3TagDefaultGenere = settings.Mp3TagDefaultGenere;
+                ts.Mp3TagUseYoutubeUploaderAsArtist = settings.Mp3TagUseYoutubeUploaderAsArtist;
                 ts.DesiredAudioQuality = settings.DesiredAudioQuality;
                 db.SubmitChanges();
 

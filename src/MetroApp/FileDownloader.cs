@@ -318,19 +318,19 @@ namespace MetroApp
                     // SETTING THE TAG
                     var sett = SettingHandler.Settings;
 
-                    if (sett.Mp3tAguseYoutubeTile.GetValueOrDefault() && sett.Mp3tAguseYoutubeTile.HasValue)
+                    if (sett.Mp3TagUseYoutubeTile.GetValueOrDefault() && sett.Mp3TagUseYoutubeTile.HasValue)
                     {
                         f.Tag.Title = File.title;
                     }
                     else
                     {
-                        f.Tag.Title = sett.Mp3tAgDefaultTitle;
+                        f.Tag.Title = sett.Mp3TagDefaultTitle;
                     }
                     // Clears any performers read from the encoded file before the chosen artist is
                     // assigned below.
                     f.Tag.Performers = null;
 
-                    if (sett.Mp3tAgUserCurrentYearAsYearTag.GetValueOrDefault() && sett.Mp3tAgUserCurrentYearAsYearTag.HasValue)
+                    if (sett.Mp3TagUserCurrentYearAsYearTag.GetValueOrDefault() && sett.Mp3TagUserCurrentYearAsYearTag.HasValue)
                     {
                         f.Tag.Year = (uint)(DateTime.Now.Year);
                     }
@@ -338,26 +338,26 @@ namespace MetroApp
                     {
                         // Throws FormatException for a non-numeric default year, which the
                         // surrounding catch reports as a failure.
-                        f.Tag.Year = (uint)int.Parse(sett.Mp3tAgDefaultYear);
+                        f.Tag.Year = (uint)int.Parse(sett.Mp3TagDefaultYear);
                     }
 
-                    f.Tag.Comment = sett.Mp3tAgDefaultComment;
+                    f.Tag.Comment = sett.Mp3TagDefaultComment;
 
-                    if (s.Mp3tAgUseYoutubeUploaderAsArtist.GetValueOrDefault() && s.Mp3tAgUseYoutubeUploaderAsArtist.HasValue)
+                    if (s.Mp3TagUseYoutubeUploaderAsArtist.GetValueOrDefault() && s.Mp3TagUseYoutubeUploaderAsArtist.HasValue)
                     {
                         f.Tag.Performers = new string[] { File.VideoAuthor };
                     }
                     else
                     {
-                        f.Tag.Performers = new[] { sett.Mp3tAgDefaultArtist };
+                        f.Tag.Performers = new[] { sett.Mp3TagDefaultArtist };
                     }
                     // "No genre" is the sentinel meaning leave the genre untouched.
-                    if (sett.Mp3tAgDefaultGenere != "No genre")
-                        f.Tag.Genres = new[] { sett.Mp3tAgDefaultGenere };
+                    if (sett.Mp3TagDefaultGenere != "No genre")
+                        f.Tag.Genres = new[] { sett.Mp3TagDefaultGenere };
 
                   
                     // .Value throws when the track number setting is unset.
-                    f.Tag.Track = (uint)sett.Mp3tAgTrackNumber.Value;
+                    f.Tag.Track = (uint)sett.Mp3TagTrackNumber.Value;
                     
                         // The picture is loaded even when artwork is disabled, so a failed
                         // thumbnail download still fails the whole tagging step.
@@ -365,7 +365,7 @@ namespace MetroApp
                         var albumCover = new TagLib.Id3v2.AttachedPictureFrame(pic);
                         albumCover.MimeType = System.Net.Mime.MediaTypeNames.Image.Jpeg;
                         albumCover.Type = TagLib.PictureType.FrontCover;
-                        if (sett.Mp3tAgAddArtWork.GetValueOrDefault() && sett.Mp3tAgAddArtWork.HasValue)
+                        if (sett.Mp3TagAddArtWork.GetValueOrDefault() && sett.Mp3TagAddArtWork.HasValue)
                         {
                             f.Tag.Pictures = new TagLib.IPicture[] { albumCover };
                         }

@@ -258,7 +258,7 @@ namespace MetroApp
                 StartQueuedDownloads();
                 if (runningDownloads == 0)
                 {
-                    bool shutDown = allSucceeded && SettingHandler.Settings.TurnOfComputerIfpRocessedFinishSuccessfully.GetValueOrDefault();
+                    bool shutDown = allSucceeded && SettingHandler.Settings.TurnOfComputerIfProcessedFinishSuccessfully.GetValueOrDefault();
                     allSucceeded = true;
                     if (shutDown)
                     {
@@ -321,7 +321,7 @@ namespace MetroApp
                 if (Regex.IsMatch(text, @"^https?://(www\.)?youtube\.com/watch\?\S*v="))
                 {
                     AddLink(text);
-                    if (SettingHandler.Settings.NotifyWhenPastingAddedUrL.GetValueOrDefault())
+                    if (SettingHandler.Settings.NotifyWhenPastingAddedUrl.GetValueOrDefault())
                     {
                         statusLabel.Text = "Added from the clipboard: " + text;
                     }

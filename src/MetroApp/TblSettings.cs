@@ -33,43 +33,43 @@ namespace MetroApp
         private int _id;
 
         
-        private bool? _mp3tAgAddArtWork;
+        private bool? _mp3TagAddArtWork;
 
         
-        private bool? _mp3tAgAutoCompleteTagsIfPossible;
+        private bool? _mp3TagAutoCompleteTagsIfPossible;
 
         
-        private string _mp3tAgDefaultAlbum;
+        private string _mp3TagDefaultAlbum;
 
         
-        private string _mp3tAgDefaultArtist;
+        private string _mp3TagDefaultArtist;
 
         
-        private string _mp3tAgDefaultComment;
+        private string _mp3TagDefaultComment;
 
         
-        private string _mp3tAgDefaultGenere;
+        private string _mp3TagDefaultGenere;
 
         
-        private string _mp3tAgDefaultTitle;
+        private string _mp3TagDefaultTitle;
 
         
-        private string _mp3tAgDefaultYear;
+        private string _mp3TagDefaultYear;
 
         
-        private int? _mp3tAgTrackNumber;
+        private int? _mp3TagTrackNumber;
 
         
-        private bool? _mp3tAgUserCurrentYearAsYearTag;
+        private bool? _mp3TagUserCurrentYearAsYearTag;
 
         
-        private bool? _mp3tAguseYoutubeTile;
+        private bool? _mp3TagUseYoutubeTile;
 
         
-        private bool? _mp3tAgUseYoutubeUploaderAsArtist;
+        private bool? _mp3TagUseYoutubeUploaderAsArtist;
 
         
-        private bool? _notifyWhenPastingAddedUrL;
+        private bool? _notifyWhenPastingAddedUrl;
 
         
         private int? _numberOfParallelDownloads;
@@ -111,7 +111,7 @@ namespace MetroApp
         private string _proxyUserName;
 
         
-        private bool? _turnOfComputerIfpRocessedFinishSuccessfully;
+        private bool? _turnOfComputerIfProcessedFinishSuccessfully;
 
         
         /// <summary>
@@ -215,134 +215,134 @@ namespace MetroApp
         }
 
         [DebuggerNonUserCode]
-        [Column(Storage="_mp3tAgAddArtWork", Name="mp3TagAddArtWork", DbType="bit", AutoSync=AutoSync.Never)]
-        public bool? Mp3tAgAddArtWork
+        [Column(Storage="_mp3TagAddArtWork", Name="mp3TagAddArtWork", DbType="bit", AutoSync=AutoSync.Never)]
+        public bool? Mp3TagAddArtWork
         {
             get
             {
-                return this._mp3tAgAddArtWork;
+                return this._mp3TagAddArtWork;
             }
             set
             {
-                if (this._mp3tAgAddArtWork != value)
+                if (this._mp3TagAddArtWork != value)
                 {
                     this.SendPropertyChanging();
-                    this._mp3tAgAddArtWork = value;
-                    this.SendPropertyChanged("Mp3tAgAddArtWork");
+                    this._mp3TagAddArtWork = value;
+                    this.SendPropertyChanged("Mp3TagAddArtWork");
                 }
             }
         }
 
         [DebuggerNonUserCode]
-        [Column(Storage="_mp3tAgAutoCompleteTagsIfPossible", Name="mp3TagAutoCompleteTagsIfPossible", DbType="bit", AutoSync=AutoSync.Never)]
-        public bool? Mp3tAgAutoCompleteTagsIfPossible
+        [Column(Storage="_mp3TagAutoCompleteTagsIfPossible", Name="mp3TagAutoCompleteTagsIfPossible", DbType="bit", AutoSync=AutoSync.Never)]
+        public bool? Mp3TagAutoCompleteTagsIfPossible
         {
             get
             {
-                return this._mp3tAgAutoCompleteTagsIfPossible;
+                return this._mp3TagAutoCompleteTagsIfPossible;
             }
             set
             {
-                if (this._mp3tAgAutoCompleteTagsIfPossible != value)
+                if (this._mp3TagAutoCompleteTagsIfPossible != value)
                 {
                     this.SendPropertyChanging();
-                    this._mp3tAgAutoCompleteTagsIfPossible = value;
-                    this.SendPropertyChanged("Mp3tAgAutoCompleteTagsIfPossible");
+                    this._mp3TagAutoCompleteTagsIfPossible = value;
+                    this.SendPropertyChanged("Mp3TagAutoCompleteTagsIfPossible");
                 }
             }
         }
 
         [DebuggerNonUserCode]
-        [Column(Storage="_mp3tAgDefaultAlbum", Name="mp3TagDefaultAlbum", DbType="varchar(256)", AutoSync=AutoSync.Never)]
-        public string Mp3tAgDefaultAlbum
+        [Column(Storage="_mp3TagDefaultAlbum", Name="mp3TagDefaultAlbum", DbType="varchar(256)", AutoSync=AutoSync.Never)]
+        public string Mp3TagDefaultAlbum
         {
             get
             {
-                return this._mp3tAgDefaultAlbum;
+                return this._mp3TagDefaultAlbum;
             }
             set
             {
-                if (this._mp3tAgDefaultAlbum != value)
+                if (this._mp3TagDefaultAlbum != value)
                 {
                     this.SendPropertyChanging();
-                    this._mp3tAgDefaultAlbum = value;
-                    this.SendPropertyChanged("Mp3tAgDefaultAlbum");
+                    this._mp3TagDefaultAlbum = value;
+                    this.SendPropertyChanged("Mp3TagDefaultAlbum");
                 }
             }
         }
 
-        [Column(Storage="_mp3tAgDefaultArtist", Name="mp3TagDefaultArtist", DbType="varchar(256)", AutoSync=AutoSync.Never)]
+        [Column(Storage="_mp3TagDefaultArtist", Name="mp3TagDefaultArtist", DbType="varchar(256)", AutoSync=AutoSync.Never)]
         [DebuggerNonUserCode]
-        public string Mp3tAgDefaultArtist
+        public string Mp3TagDefaultArtist
         {
             get
             {
-                return this._mp3tAgDefaultArtist;
+                return this._mp3TagDefaultArtist;
             }
             set
             {
-                if (this._mp3tAgDefaultArtist != value)
+                if (this._mp3TagDefaultArtist != value)
                 {
                     this.SendPropertyChanging();
-                    this._mp3tAgDefaultArtist = value;
-                    this.SendPropertyChanged("Mp3tAgDefaultArtist");
+                    this._mp3TagDefaultArtist = value;
+                    this.SendPropertyChanged("Mp3TagDefaultArtist");
                 }
             }
         }
 
         [DebuggerNonUserCode]
-        [Column(Storage="_mp3tAgDefaultComment", Name="mp3TagDefaultComment", DbType="varchar(256)", AutoSync=AutoSync.Never)]
-        public string Mp3tAgDefaultComment
+        [Column(Storage="_mp3TagDefaultComment", Name="mp3TagDefaultComment", DbType="varchar(256)", AutoSync=AutoSync.Never)]
+        public string Mp3TagDefaultComment
         {
             get
             {
-                return this._mp3tAgDefaultComment;
+                return this._mp3TagDefaultComment;
             }
             set
             {
-                if (this._mp3tAgDefaultComment != value)
+                if (this._mp3TagDefaultComment != value)
                 {
                     this.SendPropertyChanging();
-                    this._mp3tAgDefaultComment = value;
-                    this.SendPropertyChanged("Mp3tAgDefaultComment");
+                    this._mp3TagDefaultComment = value;
+                    this.SendPropertyChanged("Mp3TagDefaultComment");
                 }
             }
         }
 
-        [Column(Storage="_mp3tAgDefaultGenere", Name="mp3TagDefaultGenere", DbType="varchar(256)", AutoSync=AutoSync.Never)]
+        [Column(Storage="_mp3TagDefaultGenere", Name="mp3TagDefaultGenere", DbType="varchar(256)", AutoSync=AutoSync.Never)]
         [DebuggerNonUserCode]
-        public string Mp3tAgDefaultGenere
+        public string Mp3TagDefaultGenere
         {
             get
             {
-                return this._mp3tAgDefaultGenere;
+                return this._mp3TagDefaultGenere;
             }
             set
             {
-                if (this._mp3tAgDefaultGenere != value)
+                if (this._mp3TagDefaultGenere != value)
                 {
                     this.SendPropertyChanging();
-                    this._mp3tAgDefaultGenere = value;
-                    this.SendPropertyChanged("Mp3tAgDefaultGenere");
+                    this._mp3TagDefaultGenere = value;
+                    this.SendPropertyChanged("Mp3TagDefaultGenere");
                 }
             }
         }
 
-        [Column(Storage="_mp3tAgDefaultTitle", Name="mp3TagDefaultTitle", DbType="varchar(256)", AutoSync=AutoSync.Never)]
+        [Column(Storage="_mp3TagDefaultTitle", Name="mp3TagDefaultTitle", DbType="varchar(256)", AutoSync=AutoSync.Never)]
         [DebuggerNonUserCode]
-        public string Mp3tAgDefaultTitle
+        public string Mp3TagDefaultTitle
         {
             get
             {
-                return this._mp3tAgDefaultTitle;
+                return this._mp3TagDefaultTitle;
             }
             set
             {
-                if (this._mp3tAgDefaultTitle != value)
+                if (this._mp3TagDefaultTitle != value)
                 {
                     this.SendPropertyChanging();
-                    this._mp3tAgDefaultTitle = value;
-                    this.SendPropertyChanged("Mp3tAgDefaultTitle");
+                    this._mp3TagDefaultTitle = value;
+                    this.SendPropertyChanged("Mp3TagDefaultTitle");
                 }
             }
         }
@@ -352,115 +352,115 @@ namespace MetroApp
         /// rejected by the database. The setter does not check the length.
         /// </summary>
         [DebuggerNonUserCode]
-        [Column(Storage="_mp3tAgDefaultYear", Name="Mp3TagDefaultYear", DbType="varchar(8)", AutoSync=AutoSync.Never)]
-        public string Mp3tAgDefaultYear
+        [Column(Storage="_mp3TagDefaultYear", Name="Mp3TagDefaultYear", DbType="varchar(8)", AutoSync=AutoSync.Never)]
+        public string Mp3TagDefaultYear
         {
             get
             {
-                return this._mp3tAgDefaultYear;
+                return this._mp3TagDefaultYear;
             }
             set
             {
-                if (this._mp3tAgDefaultYear != value)
+                if (this._mp3TagDefaultYear != value)
                 {
                     this.SendPropertyChanging();
-                    this._mp3tAgDefaultYear = value;
-                    this.SendPropertyChanged("Mp3tAgDefaultYear");
+                    this._mp3TagDefaultYear = value;
+                    this.SendPropertyChanged("Mp3TagDefaultYear");
                 }
             }
         }
 
         [DebuggerNonUserCode]
-        [Column(Storage="_mp3tAgTrackNumber", Name="Mp3TagTrackNumber", DbType="integer", AutoSync=AutoSync.Never)]
-        public int? Mp3tAgTrackNumber
+        [Column(Storage="_mp3TagTrackNumber", Name="Mp3TagTrackNumber", DbType="integer", AutoSync=AutoSync.Never)]
+        public int? Mp3TagTrackNumber
         {
             get
             {
-                return this._mp3tAgTrackNumber;
+                return this._mp3TagTrackNumber;
             }
             set
             {
-                if (this._mp3tAgTrackNumber != value)
+                if (this._mp3TagTrackNumber != value)
                 {
                     this.SendPropertyChanging();
-                    this._mp3tAgTrackNumber = value;
-                    this.SendPropertyChanged("Mp3tAgTrackNumber");
+                    this._mp3TagTrackNumber = value;
+                    this.SendPropertyChanged("Mp3TagTrackNumber");
                 }
             }
         }
 
         [DebuggerNonUserCode]
-        [Column(Storage="_mp3tAgUserCurrentYearAsYearTag", Name="mp3TagUserCurrentYearAsYearTag", DbType="bit", AutoSync=AutoSync.Never)]
-        public bool? Mp3tAgUserCurrentYearAsYearTag
+        [Column(Storage="_mp3TagUserCurrentYearAsYearTag", Name="mp3TagUserCurrentYearAsYearTag", DbType="bit", AutoSync=AutoSync.Never)]
+        public bool? Mp3TagUserCurrentYearAsYearTag
         {
             get
             {
-                return this._mp3tAgUserCurrentYearAsYearTag;
+                return this._mp3TagUserCurrentYearAsYearTag;
             }
             set
             {
-                if (this._mp3tAgUserCurrentYearAsYearTag != value)
+                if (this._mp3TagUserCurrentYearAsYearTag != value)
                 {
                     this.SendPropertyChanging();
-                    this._mp3tAgUserCurrentYearAsYearTag = value;
-                    this.SendPropertyChanged("Mp3tAgUserCurrentYearAsYearTag");
+                    this._mp3TagUserCurrentYearAsYearTag = value;
+                    this.SendPropertyChanged("Mp3TagUserCurrentYearAsYearTag");
                 }
             }
         }
 
         [DebuggerNonUserCode]
-        [Column(Storage="_mp3tAguseYoutubeTile", Name="mp3TaguseYoutubeTile", DbType="bit", AutoSync=AutoSync.Never)]
-        public bool? Mp3tAguseYoutubeTile
+        [Column(Storage="_mp3TagUseYoutubeTile", Name="mp3TaguseYoutubeTile", DbType="bit", AutoSync=AutoSync.Never)]
+        public bool? Mp3TagUseYoutubeTile
         {
             get
             {
-                return this._mp3tAguseYoutubeTile;
+                return this._mp3TagUseYoutubeTile;
             }
             set
             {
-                if (this._mp3tAguseYoutubeTile != value)
+                if (this._mp3TagUseYoutubeTile != value)
                 {
                     this.SendPropertyChanging();
-                    this._mp3tAguseYoutubeTile = value;
-                    this.SendPropertyChanged("Mp3tAguseYoutubeTile");
+                    this._mp3TagUseYoutubeTile = value;
+                    this.SendPropertyChanged("Mp3TagUseYoutubeTile");
                 }
             }
         }
 
         [DebuggerNonUserCode]
-        [Column(Storage="_mp3tAgUseYoutubeUploaderAsArtist", Name="mp3TagUseYoutubeUploaderAsArtist", DbType="bit", AutoSync=AutoSync.Never)]
-        public bool? Mp3tAgUseYoutubeUploaderAsArtist
+        [Column(Storage="_mp3TagUseYoutubeUploaderAsArtist", Name="mp3TagUseYoutubeUploaderAsArtist", DbType="bit", AutoSync=AutoSync.Never)]
+        public bool? Mp3TagUseYoutubeUploaderAsArtist
         {
             get
             {
-                return this._mp3tAgUseYoutubeUploaderAsArtist;
+                return this._mp3TagUseYoutubeUploaderAsArtist;
             }
             set
             {
-                if (this._mp3tAgUseYoutubeUploaderAsArtist != value)
+                if (this._mp3TagUseYoutubeUploaderAsArtist != value)
                 {
                     this.SendPropertyChanging();
-                    this._mp3tAgUseYoutubeUploaderAsArtist = value;
-                    this.SendPropertyChanged("Mp3tAgUseYoutubeUploaderAsArtist");
+                    this._mp3TagUseYoutubeUploaderAsArtist = value;
+                    this.SendPropertyChanged("Mp3TagUseYoutubeUploaderAsArtist");
                 }
             }
         }
 
         [DebuggerNonUserCode]
-        [Column(Storage="_notifyWhenPastingAddedUrL", Name="NotifyWhenPastingAddedURl", DbType="bit", AutoSync=AutoSync.Never)]
-        public bool? NotifyWhenPastingAddedUrL
+        [Column(Storage="_notifyWhenPastingAddedUrl", Name="NotifyWhenPastingAddedURl", DbType="bit", AutoSync=AutoSync.Never)]
+        public bool? NotifyWhenPastingAddedUrl
         {
             get
             {
-                return this._notifyWhenPastingAddedUrL;
+                return this._notifyWhenPastingAddedUrl;
             }
             set
             {
-                if (this._notifyWhenPastingAddedUrL != value)
+                if (this._notifyWhenPastingAddedUrl != value)
                 {
                     this.SendPropertyChanging();
-                    this._notifyWhenPastingAddedUrL = value;
-                    this.SendPropertyChanged("NotifyWhenPastingAddedUrL");
+                    this._notifyWhenPastingAddedUrl = value;
+                    this.SendPropertyChanged("NotifyWhenPastingAddedUrl");
                 }
             }
         }
@@ -724,21 +724,21 @@ namespace MetroApp
             }
         }
 
-        [Column(Storage="_turnOfComputerIfpRocessedFinishSuccessfully", Name="TurnOfComputerIFProcessedFinishSuccessfully", DbType="bit", AutoSync=AutoSync.Never)]
+        [Column(Storage="_turnOfComputerIfProcessedFinishSuccessfully", Name="TurnOfComputerIFProcessedFinishSuccessfully", DbType="bit", AutoSync=AutoSync.Never)]
         [DebuggerNonUserCode]
-        public bool? TurnOfComputerIfpRocessedFinishSuccessfully
+        public bool? TurnOfComputerIfProcessedFinishSuccessfully
         {
             get
             {
-                return this._turnOfComputerIfpRocessedFinishSuccessfully;
+                return this._turnOfComputerIfProcessedFinishSuccessfully;
             }
             set
             {
-                if (this._turnOfComputerIfpRocessedFinishSuccessfully != value)
+                if (this._turnOfComputerIfProcessedFinishSuccessfully != value)
                 {
                     this.SendPropertyChanging();
-                    this._turnOfComputerIfpRocessedFinishSuccessfully = value;
-                    this.SendPropertyChanged("TurnOfComputerIfpRocessedFinishSuccessfully");
+                    this._turnOfComputerIfProcessedFinishSuccessfully = value;
+                    this.SendPropertyChanged("TurnOfComputerIfProcessedFinishSuccessfully");
                 }
             }
         }

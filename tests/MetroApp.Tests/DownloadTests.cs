@@ -37,8 +37,8 @@ namespace MetroApp.Tests
         {
             string output = fixture.UseStandIn(2);
             TblSettings settings = SettingHandler.Settings;
-            settings.Mp3tAgDefaultComment = "from the stand-in";
-            settings.Mp3tAgDefaultGenere = "Jazz";
+            settings.Mp3TagDefaultComment = "from the stand-in";
+            settings.Mp3TagDefaultGenere = "Jazz";
             SettingHandler.Settings = settings;
             LinkParser parser = new LinkParser();
             parser.LinksToParse = new List<string> { "http://www.youtube.com/watch?v=vid00000003" };

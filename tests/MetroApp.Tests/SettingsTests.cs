@@ -26,9 +26,9 @@ namespace MetroApp.Tests
             Assert.Equal("Extreme Quality MP3( 128 Kbits/s 44 khz Stero)", settings.DesiredAudioQuality);
             Assert.Equal("_ (Underline)", settings.OutPutSeparator);
             Assert.Equal(2, settings.NumberOfParallelDownloads);
-            Assert.True(settings.Mp3tAguseYoutubeTile);
+            Assert.True(settings.Mp3TagUseYoutubeTile);
             Assert.False(settings.OutputIncludeDownloadDate);
-            Assert.Equal("No genre", settings.Mp3tAgDefaultGenere);
+            Assert.Equal("No genre", settings.Mp3TagDefaultGenere);
             Assert.Equal(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyMusic), settings.OutputFolder);
 
             settings.OutputIncludeDownloadDate = true;
