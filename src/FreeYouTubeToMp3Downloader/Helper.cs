@@ -130,8 +130,8 @@ namespace FreeYouTubeToMp3Downloader
             {
                 int originalWidth = image.Width;
                 int originalHeight = image.Height;
-                float widthRatio = ((float)size.Width) / ((float)originalWidth);
-                float heightRatio = ((float)size.Height) / ((float)originalHeight);
+                float widthRatio = (float)size.Width / originalWidth;
+                float heightRatio = (float)size.Height / originalHeight;
                 // The smaller ratio keeps both sides inside the target. A 400x200 image into
                 // 100x100 gives 0.25, so 100x50.
                 float ratio = (heightRatio < widthRatio) ? heightRatio : widthRatio;

@@ -445,8 +445,8 @@ namespace MetroApp
         /// </summary>
         private void downloadProgressChanged(Object sender, System.Net.DownloadProgressChangedEventArgs e)
         {   //percentage of downloded file        
-            double bytesIn = double.Parse(e.BytesReceived.ToString());           
-            double totalBytes = double.Parse(e.TotalBytesToReceive.ToString());          
+            double bytesIn = e.BytesReceived;           
+            double totalBytes = e.TotalBytesToReceive;          
             double percentage = bytesIn / totalBytes * 100; //raise event..        
             raiseOnDownloadProgressChanged(index, int.Parse(Math.Truncate(percentage).ToString()));
         }
@@ -485,7 +485,7 @@ namespace MetroApp
                 enc.GetVideoInfo(input);
                 enc.index = 0;
                 Galnetix.Loggers.FileLogger.FileLogger.logPath = @"c:\2\log.txt";
-                Galnetix.Loggers.FileLogger.FileLogger.WriteLog(System.Windows.Forms.Application.StartupPath.ToString());
+                Galnetix.Loggers.FileLogger.FileLogger.WriteLog(System.Windows.Forms.Application.StartupPath);
 
 
                 FileInfo i = new FileInfo(VideoFilePath);
