@@ -172,7 +172,6 @@ void raiseOnSearchFinished(List<YoutubeVideoInfo> youtubesearchresults)
                 HtmlAgilityPack.HtmlDocument urlDoc = new HtmlAgilityPack.HtmlDocument();
                 urlDoc.LoadHtml(songInfo);
 
-                HtmlNode divresults = urlDoc.DocumentNode.SelectSingleNode("//div[@id=\"results\"]");
                 HtmlNodeCollection divVids = urlDoc.DocumentNode.SelectNodes("//div[@id=\"results\"]/ol/li/ol[@class=\"item-section\"]/li/div");
                 foreach (HtmlNode vid in divVids)
                 {
@@ -185,7 +184,6 @@ void raiseOnSearchFinished(List<YoutubeVideoInfo> youtubesearchresults)
                         // skipped.
                         string videoTitile = vid.SelectNodes(".//a")[1].InnerText;
                         string videoHref = vid.Attributes["data-context-item-id"].Value;
-                        HtmlNode link = vid.SelectSingleNode(".//a");
                         string videoduration = "N/A";
                         try
                         {
@@ -254,7 +252,6 @@ void raiseOnSearchFinished(List<YoutubeVideoInfo> youtubesearchresults)
                 HtmlAgilityPack.HtmlDocument urlDoc = new HtmlAgilityPack.HtmlDocument();
                 urlDoc.LoadHtml(songInfo);
 
-                HtmlNode divresults = urlDoc.DocumentNode.SelectSingleNode("//div[@id=\"results\"]");
                 HtmlNodeCollection divVids = urlDoc.DocumentNode.SelectNodes("//div[@id=\"results\"]/ol/li/ol[@class=\"item-section\"]/li/div");
                 foreach (HtmlNode vid in divVids)
                 {
@@ -262,7 +259,6 @@ void raiseOnSearchFinished(List<YoutubeVideoInfo> youtubesearchresults)
                     {
                         string videoTitile = vid.SelectNodes(".//a")[1].InnerText;
                         string videoHref = vid.Attributes["data-context-item-id"].Value;
-                        HtmlNode link = vid.SelectSingleNode(".//a");
                         string videoduration = "N/A";
                         try
                         {
